@@ -1,0 +1,21 @@
+using Xunit;
+
+namespace Promotion
+{
+    public class LocalSettingHelperTests
+    {
+        [Fact]
+        public void ValueSetIsReadBack()
+        {
+            LocalSettingHelper.SetBoolValueToLoaclSetting("QuickTipShown", true);
+
+            Assert.True(LocalSettingHelper.GetBoolValueFromLocalSetting("QuickTipShown"));
+        }
+
+        [Fact]
+        public void NameNeverSetReadsFalse()
+        {
+            Assert.False(LocalSettingHelper.GetBoolValueFromLocalSetting("NeverSet"));
+        }
+    }
+}
