@@ -10,11 +10,6 @@ namespace Promotion.Themes
             DependencyProperty.RegisterAttached("CurrentThemeDictionary", typeof(Uri), typeof(MkThemeSelector),
                 new PropertyMetadata(null, OnCurrentThemeDictionaryChanged));
 
-        public static Uri GetCurrentThemeDictionary(DependencyObject element)
-        {
-            return (Uri)element.GetValue(CurrentThemeDictionaryProperty);
-        }
-
         public static void SetCurrentThemeDictionary(DependencyObject element, Uri value)
         {
             element.SetValue(CurrentThemeDictionaryProperty, value);
