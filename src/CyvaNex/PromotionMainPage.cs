@@ -751,9 +751,9 @@ namespace Promotion
 
         private void ShowHeaderControl(bool bShow)
         {
-            int ActualWidth = (int)this.ActualWidth;
             this.Dispatcher.Invoke(() =>
             {
+                int ActualWidth = (int)this.ActualWidth;
                 bFullpage = !bShow;
                 if (bShow == true)
                 {
