@@ -700,10 +700,10 @@ namespace Promotion
                         isSupport = item.supportNoService == "1";
                         break;
                     case MyASUSDeviceStatus.ASUS1000:
-                        isSupport = item.supportBRIVERIA1000 == "1";
+                        isSupport = item.supportASUS1000 == "1";
                         break;
                     case MyASUSDeviceStatus.ASUS2018:
-                        isSupport = item.supportBRIVERIA2018 == "1";
+                        isSupport = item.supportASUS2018 == "1";
                         break;
                     case MyASUSDeviceStatus.MB:
                         isSupport = item.supportMB == "1";

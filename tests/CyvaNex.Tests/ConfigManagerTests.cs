@@ -16,13 +16,13 @@ namespace Promotion
                 {
                     Assert.Equal(("AppDeals", "AppDeals.dll"), (appDeals.moduleName, appDeals.dllPath));
                     Assert.Equal(new[] { "0", "1", "1", "1", "0" },
-                        new[] { appDeals.supportNoService, appDeals.supportBRIVERIA1000, appDeals.supportBRIVERIA2018, appDeals.supportMB, appDeals.supportS });
+                        new[] { appDeals.supportNoService, appDeals.supportASUS1000, appDeals.supportASUS2018, appDeals.supportMB, appDeals.supportS });
                 },
                 messageCenter =>
                 {
                     Assert.Equal(("MessageCenter", "MessageCenter.dll"), (messageCenter.moduleName, messageCenter.dllPath));
                     Assert.Equal(new[] { "1", "1", "1", "0", "1" },
-                        new[] { messageCenter.supportNoService, messageCenter.supportBRIVERIA1000, messageCenter.supportBRIVERIA2018, messageCenter.supportMB, messageCenter.supportS });
+                        new[] { messageCenter.supportNoService, messageCenter.supportASUS1000, messageCenter.supportASUS2018, messageCenter.supportMB, messageCenter.supportS });
                 });
         }
 
