@@ -30,7 +30,7 @@ namespace Promotion
         }      
 
         private bool isLoading = false;
-        private const string PulginName = "Promotion";
+        private const string PluginName = "Promotion";
         //IASUSPlugin Data Model
         private int PluginID = 0;
         private MyASUSDeviceStatus configDeviceStatus = MyASUSDeviceStatus.ASUS2018;
@@ -146,7 +146,7 @@ namespace Promotion
 
         public string GetPluginName()
         {
-            return PulginName;
+            return PluginName;
         }
 
         public string GetPluginDisplayName()
@@ -335,7 +335,7 @@ namespace Promotion
             m_ChildPlugins = childPlugins;
             if (m_ChildPlugins != null && m_ChildPlugins.Count()>0)
             {
-                InsertPlguinsToMenuStackPanel();
+                InsertPluginsToMenuStackPanel();
             }
         }
 
@@ -872,7 +872,7 @@ namespace Promotion
             }
         }
 
-        private void InsertPlguinsToMenuStackPanel()
+        private void InsertPluginsToMenuStackPanel()
         {
             foreach (TabItem item in PluginMenu.Items)
             {

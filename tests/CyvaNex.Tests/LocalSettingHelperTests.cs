@@ -7,7 +7,7 @@ namespace Promotion
         [Fact]
         public void ValueSetIsReadBack()
         {
-            LocalSettingHelper.SetBoolValueToLoaclSetting("QuickTipShown", true);
+            LocalSettingHelper.SetBoolValueToLocalSetting("QuickTipShown", true);
 
             Assert.True(LocalSettingHelper.GetBoolValueFromLocalSetting("QuickTipShown"));
         }

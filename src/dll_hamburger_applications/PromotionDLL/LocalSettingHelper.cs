@@ -9,12 +9,12 @@ namespace Promotion
         {
             try
             {
-                object localAppenData = null;
-                localAppenData = ApplicationData.Current.LocalSettings.Values[valueName];
+                object localAppData = null;
+                localAppData = ApplicationData.Current.LocalSettings.Values[valueName];
 
-                if(localAppenData != null)
+                if(localAppData != null)
                 {
-                    return (bool)localAppenData;
+                    return (bool)localAppData;
                 }
             }
             catch (Exception)
@@ -23,7 +23,7 @@ namespace Promotion
             return false;
         }
 
-        public static void SetBoolValueToLoaclSetting(string valueName, bool value)
+        public static void SetBoolValueToLocalSetting(string valueName, bool value)
         {
             try
             {
