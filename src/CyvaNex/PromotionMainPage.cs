@@ -688,7 +688,6 @@ namespace Promotion
 
         private void InitChildPluginPath()
         {
-            String strAssemblyFolderPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             m_ChildPluginPath = new Dictionary<string, string>();
 
             foreach (var item in configJsonObject.HamburgerMenuMainItem)

@@ -9,8 +9,7 @@ namespace Promotion
         {
             try
             {
-                object localAppData = null;
-                localAppData = ApplicationData.Current.LocalSettings.Values[valueName];
+                object localAppData = ApplicationData.Current.LocalSettings.Values[valueName];
 
                 if(localAppData != null)
                 {
